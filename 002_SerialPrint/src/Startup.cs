@@ -1,0 +1,91 @@
+using System;
+using System.IO.Ports;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace SerialPrint
+{
+	public class Startup
+	{
+		private IntPtr hComA = IntPtr.Zero;
+		public async Task<object> Invoke(dynamic input)
+		{
+			object[] jobs = (object[])input.jobs;
+			string port = (string)input.port;
+			try
+			{
+				byte[] comport = System.Text.Encoding.Default.GetBytes(port);
+				int combaudrate = (int)input.baud_rate;
+				// Baud rates below 19200 are raised to 19200; higher rates pass through unchanged,
+				// so a request for 9600 opens the port at 19200.
+				if (combaudrate < 19200)
+				{
+					combaudrate = 19200;
+				}
+
+				SerialPort hComA = new SerialPort(port);
+				hComA.BaudRate = combaudrate;
+				hComA.Handshake = Handshake.None;
+				// A write that cannot finish within 500 ms throws, and the catch below turns that
+				// into a failure result.
+				hComA.WriteTimeout = 500;
+				hComA.Open();
+				hComA.DiscardInBuffer();
+				hComA.DiscardOutBuffer();
+
+
+				if (hComA  != null)
+				{
+					// write to COMM
+					System.Console.WriteLine("connect success");
+					List<byte> sendBytes = new List<byte>();
+
+					int sendSize = 0;
+
+					// Each job is written on its own, and the buffer is cleared after each write
+					// so that no bytes from one job are sent again with the next.
+					for (int i = 0; i < jobs.Length; i++)
+					{   
+						byte[] data = (byte[])jobs[i];
+						foreach (byte tempbyte in data)
+						{
+							sendBytes.Add(tempbyte);
+						}
+						if (hComA != null && "-1" != hComA.ToString())
+						{
+							hComA.Write(sendBytes.ToArray(), 0, sendBytes.Count);
+							System.Console.WriteLine("Print COM"); 
+						}
+						else
+						{
+							return new { success = false, msg = "Check the printer connection." };
+						}
+
+						sendBytes.Clear();
+					}
+
+					hComA.Close();
+					return new { success = true };
+				}
+				else
+				{
+					System.Console.WriteLine("Printer connect failed.");
+					return new { success = false, msg = "Printer connect failed." , port = port, baudrate = combaudrate.ToString() };
+				}
+			}
+			catch (Exception e)
+			{
+				// The caught message is returned together with the port name and the jobs that
+				// were passed in.
+				return new { success = false, msg = e.Message, data = jobs, comport = port };
+			}
+		}
+
+		private static byte[] cutPaper(int m, int n)
+		{
+			// m: 48, A: 65
+			byte[] SetCmdCutPaper = { 0x1d, 0x56, (byte)m, (byte)n };
+			return SetCmdCutPaper;
+		}
+	}
+}
