@@ -2,7 +2,7 @@
 // socat gives a pty whose bytes land in a file, and stubs/ptymodem lets Mono open it.
 const { test } = require('node:test');
 const assert = require('node:assert');
-const { spawn } = require('node:child_process');
+const { spawn, execFileSync } = require('node:child_process');
 const fs = require('node:fs');
 const os = require('node:os');
 const path = require('node:path');
@@ -17,18 +17,26 @@ async function until(condition) {
   }
 }
 
-test('jobs are written to the port in order', async (t) => {
+const plainEnv = { ...process.env, LD_PRELOAD: '' };
+
+async function printer(t) {
   const dir = fs.mkdtempSync(path.join(os.tmpdir(), 'printer-'));
   const port = path.join(dir, 'ttyPRINTER');
   const file = path.join(dir, 'printed');
-  const socat = spawn('socat', ['-u', `pty,raw,echo=0,link=${port}`, `CREATE:${file}`], { env: { ...process.env, LD_PRELOAD: '' } });
+  const socat = spawn('socat', ['-u', `pty,raw,echo=0,link=${port}`, `CREATE:${file}`], { env: plainEnv });
   t.after(() => socat.kill());
   await until(() => fs.existsSync(port));
+  return { port, file };
+}
+
+test('jobs are written to the port in order, at the requested baud rate', async (t) => {
+  const { port, file } = await printer(t);
   const jobs = [Buffer.from('RECEIPT LINE\n'), Buffer.from([0x1d, 0x56, 0x41, 0x00])];
   assert.deepStrictEqual(print({ port, baud_rate: 9600, jobs }, true), { success: true });
   const expected = Buffer.concat(jobs);
   await until(() => fs.existsSync(file) && fs.statSync(file).size >= expected.length);
   assert.deepStrictEqual(fs.readFileSync(file), expected);
+  assert.strictEqual(execFileSync('stty', ['-F', port, 'speed'], { env: plainEnv }).toString().trim(), '9600');
 });
 
 test('a port that does not exist gives the failure with its message and port', () => {

@@ -16,9 +16,8 @@ namespace SerialPrint
 			{
 				byte[] comport = System.Text.Encoding.Default.GetBytes(port);
 				int combaudrate = (int)input.baud_rate;
-				// Baud rates below 19200 are raised to 19200; higher rates pass through unchanged,
-				// so a request for 9600 opens the port at 19200.
-				if (combaudrate < 19200)
+				// A rate that is not set (0 or less) becomes 19200; any other rate is used as given.
+				if (combaudrate <= 0)
 				{
 					combaudrate = 19200;
 				}
