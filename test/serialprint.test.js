@@ -39,6 +39,17 @@ test('jobs are written to the port in order, at the requested baud rate', async 
   assert.strictEqual(execFileSync('stty', ['-F', port, 'speed'], { env: plainEnv }).toString().trim(), '9600');
 });
 
+test('a failure after opening the port closes it', async (t) => {
+  const { port } = await printer(t);
+  const device = fs.realpathSync(port);
+  const result = print({ port, baud_rate: 9600, jobs: [Buffer.from('x'), 'not bytes'] }, true);
+  assert.strictEqual(result.success, false);
+  const open = fs.readdirSync('/proc/self/fd').filter((fd) => {
+    try { return fs.readlinkSync(`/proc/self/fd/${fd}`) === device; } catch { return false; }
+  });
+  assert.deepStrictEqual(open, []);
+});
+
 test('a port that does not exist gives the failure with its message and port', () => {
   const result = print({ port: '/nonexistent/ttyS9', baud_rate: 9600, jobs: [Buffer.from('x')] }, true);
   assert.strictEqual(result.success, false);

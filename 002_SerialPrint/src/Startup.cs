@@ -12,6 +12,7 @@ namespace SerialPrint
 		{
 			object[] jobs = (object[])input.jobs;
 			string port = (string)input.port;
+			SerialPort hComA = null;
 			try
 			{
 				byte[] comport = System.Text.Encoding.Default.GetBytes(port);
@@ -22,7 +23,7 @@ namespace SerialPrint
 					combaudrate = 19200;
 				}
 
-				SerialPort hComA = new SerialPort(port);
+				hComA = new SerialPort(port);
 				hComA.BaudRate = combaudrate;
 				hComA.Handshake = Handshake.None;
 				// A write that cannot finish within 500 ms throws, and the catch below turns that
@@ -74,8 +75,9 @@ namespace SerialPrint
 			}
 			catch (Exception e)
 			{
-				// The caught message is returned together with the port name and the jobs that
-				// were passed in.
+				// The port is closed, and the caught message is returned together with the port name
+				// and the jobs that were passed in.
+				if (hComA != null) hComA.Close();
 				return new { success = false, msg = e.Message, data = jobs, comport = port };
 			}
 		}
