@@ -3,11 +3,11 @@
 const path = require('path');
 const edge = require('edge-js');
 
-const folders = { KsnetKSCAT: '001_KsnetKSCAT', SerialPrint: '002_SerialPrint' };
+const modules = ['KsnetKSCAT', 'SerialPrint'];
 
 function load(name) {
   return edge.func({
-    assemblyFile: path.join(__dirname, folders[name], 'bin', 'Release', 'net48', name + '.dll'),
+    assemblyFile: path.join(__dirname, name, 'bin', 'Release', 'net48', name + '.dll'),
     typeName: name + '.Startup',
     methodName: 'Invoke',
   });
@@ -15,7 +15,7 @@ function load(name) {
 
 if (require.main === module) {
   const [name, json] = process.argv.slice(2);
-  if (!folders[name]) {
+  if (!modules.includes(name)) {
     console.error('usage: npm start -- KsnetKSCAT|SerialPrint \'<json>\'');
     process.exit(2);
   }

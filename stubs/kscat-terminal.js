@@ -1,6 +1,6 @@
 // Stand-in for the payment terminal and its approval service: a device and a payment service,
 // not rebuilt. It answers each request telegram of the payment bridge with one reply, in the
-// layouts that 001_KsnetKSCAT/src/Startup.cs reads, for one fixed test card.
+// layouts that KsnetKSCAT/Startup.cs reads, for one fixed test card.
 //   node stubs/kscat-terminal.js PORT [CODE]
 // listens on 127.0.0.1:PORT (0 picks a free port; the port is printed). CODE is the code the
 // customer shows, handed out on a code request; without it that request times out (1004).
