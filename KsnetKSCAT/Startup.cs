@@ -1,7 +1,6 @@
 namespace KsnetKSCAT {
     using System;
 
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Text;
     using System.Threading.Tasks;
@@ -31,8 +30,6 @@ namespace KsnetKSCAT {
             Int32 port = 0;
             string telegram = "";
             string type = "";
-
-            byte[] responseTelegram = new byte[4096];
 
             ip = input.ip;
             port = input.port;
@@ -70,13 +67,10 @@ namespace KsnetKSCAT {
             ETX = Convert.ToChar(0x03).ToString();
             string CR;
             CR = Convert.ToChar(0x0D).ToString();
-            string FS;
-            FS = Convert.ToChar(0x1C).ToString();
 
             string requestTelegram = "";
 
             Encoding encoding = Encoding.GetEncoding("ks_c_5601-1987");
-            ASCIIEncoding ascii = new ASCIIEncoding();
 
             // Card framing is 4-digit length + STX + body + ETX + CR. The length counts STX, ETX
             // and CR but not itself. For example, a 100-char body gives 103, so the request is
@@ -153,15 +147,12 @@ namespace KsnetKSCAT {
             string STX;
             STX = Convert.ToChar(0x02).ToString();
             string ETX;
-            ETX = Convert.ToChar(0x03).ToString();;
+            ETX = Convert.ToChar(0x03).ToString();
             string CR;
             CR = Convert.ToChar(0x0D).ToString();
-            string FS;
-            FS = Convert.ToChar(0x1C).ToString();
             string requestTelegram = "";
 
             Encoding encoding = Encoding.GetEncoding("ks_c_5601-1987");
-            ASCIIEncoding ascii = new ASCIIEncoding();
 
             // qrcode comes from the input of the last Invoke call. An empty string means no code
             // was scanned, so one is requested from the terminal first.
@@ -310,14 +301,9 @@ namespace KsnetKSCAT {
             STX = Convert.ToChar(0x02).ToString();
             string ETX;
             ETX = Convert.ToChar(0x03).ToString();
-            string CR;
-            CR = Convert.ToChar(0x0D).ToString();
-            string FS;
-            FS = Convert.ToChar(0x1C).ToString();
             string requestTelegram = "";
 
             Encoding encoding = Encoding.GetEncoding("ks_c_5601-1987");
-            ASCIIEncoding ascii = new ASCIIEncoding();
 
             requestTelegram = telegram + ETX;
             telegramLen = string.Format("{0:0000}", requestTelegram.Length);

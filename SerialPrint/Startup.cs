@@ -40,8 +40,6 @@ namespace SerialPrint
 					System.Console.WriteLine("connect success");
 					List<byte> sendBytes = new List<byte>();
 
-					int sendSize = 0;
-
 					// Each job is written on its own, and the buffer is cleared after each write
 					// so that no bytes from one job are sent again with the next.
 					for (int i = 0; i < jobs.Length; i++)
