@@ -88,7 +88,7 @@ namespace KsnetKSCAT {
     {                                                                   //승인 정상처리
         Console.WriteLine("Error Code: 0000");
 
-        var obj2 = new
+        var result = new
         {
             sucsess = true,
             RESPONSECODE = encoding.GetString(responseTelegram, 40, 1).Trim(),
@@ -114,7 +114,7 @@ namespace KsnetKSCAT {
         };
 
 
-        return obj2;
+        return result;
     }
     else
     { // =============================================== 응답코드 ERROR !!!!! =========================================
@@ -123,7 +123,7 @@ namespace KsnetKSCAT {
         // generic "기타 오류".
         err_msg = getErrorMessage(encoding.GetString(responseTelegram, 41, 4).Trim());
 
-        var obj2 = new
+        var result = new
         {
             sucsess = false,
             RESPONSECODE = encoding.GetString(responseTelegram, 40, 1).Trim(),
@@ -133,7 +133,7 @@ namespace KsnetKSCAT {
             {
             }
         };
-        return obj2;
+        return result;
     }
         }
 
@@ -178,7 +178,7 @@ namespace KsnetKSCAT {
                 {   string err_msg = "오류가 발생하였습니다.";
                     err_msg = getErrorMessage(encoding.GetString(responseTelegram, 7, 4).Trim());
 
-                    var obj2 = new
+                    var result = new
                     {
                         sucsess = false,
                         RESPONSECODE = "X",
@@ -189,7 +189,7 @@ namespace KsnetKSCAT {
                         {
                         }
                     };
-                    return obj2;
+                    return result;
                 }
                 // On success the BQ reply holds a 1-char point flag at offset 11, a 4-digit length
                 // at offset 12, and the code data starting at offset 16.
@@ -235,7 +235,7 @@ namespace KsnetKSCAT {
             if (encoding.GetString(responseTelegram, 40, 1).Trim() == "O") //응답코드 == 0000
             { //승인 정상처리
             Console.WriteLine("Error Code: 0000");
-            var obj2 = new
+            var result = new
             {
                 sucsess = true,
                 RESPONSECODE = encoding.GetString(responseTelegram, 40, 1).Trim(),
@@ -265,13 +265,13 @@ namespace KsnetKSCAT {
                 },
                 data = encoding.GetString(responseTelegram, 0, responseTelegram.Length).Trim()
             };
-         return obj2;
+         return result;
             }
             else { // 응답코드 ERROR !!!!! 
                 string err_msg = "오류가 발생하였습니다.";
                 err_msg = getErrorMessage(encoding.GetString(responseTelegram, 41, 4).Trim());
 
-                var obj2 = new
+                var result = new
                 {
                     sucsess = false,
                     RESPONSECODE = encoding.GetString(responseTelegram, 40, 1).Trim(),
@@ -281,7 +281,7 @@ namespace KsnetKSCAT {
                     resultData = new {
                     }
                 };
-                return obj2;
+                return result;
             }
         }
 
@@ -317,7 +317,7 @@ namespace KsnetKSCAT {
        if (readCnt >= 0 && encoding.GetString(responseTelegram, 5, 2) != "NE" && encoding.GetString(responseTelegram, 5, 2) != "KC") // 전송정상 && 암호화 리더기 거래 가능 && 리더상태 양호 
        {
             Console.WriteLine("Error Code: 0000");
-            var obj2 = new
+            var result = new
             {
                 sucsess = true,
                 RESPONSECODE = readCnt.ToString(),
@@ -352,7 +352,7 @@ namespace KsnetKSCAT {
                 },
                 data = encoding.GetString(responseTelegram, 0, responseTelegram.Length).Trim()
             };
-            return obj2;
+            return result;
         }
         else { //실패처리
                 string err_msg = "오류가 발생하였습니다.";
@@ -364,7 +364,7 @@ namespace KsnetKSCAT {
                 encoding.GetString(responseTelegram, 128, 16).Trim() + " " +
                 encoding.GetString(responseTelegram, 144, 16).Trim();
 
-    var obj2 = new
+    var result = new
     {
         sucsess = false,
         RESPONSECODE = encoding.GetString(responseTelegram, 5, 2),
@@ -376,7 +376,7 @@ namespace KsnetKSCAT {
         },
         data = encoding.GetString(responseTelegram, 0, responseTelegram.Length).Trim()
     };
-    return obj2;
+    return result;
                     }
         }
         /// <summary>
@@ -384,9 +384,9 @@ namespace KsnetKSCAT {
         /// with padding or other characters falls to the default. The default, "기타 오류", also covers
         /// empty and unlisted codes.
         /// </summary>
-        public string getErrorMessage(String type) {
+        public string getErrorMessage(String resultCode) {
             string rtn = "";
-            switch (type)
+            switch (resultCode)
             {
                 case "0000": rtn = "정상완료"; break;
                 case "1000": rtn = "거래 취소됨"; break;
